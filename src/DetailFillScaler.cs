@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[RequireComponent(typeof(ScalableFill))]
+public class DetailFillScaler : FillScaler {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component only.
+/// </summary>
+public class DontColor : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty serializable base type for saved data entries.
+/// </summary>
+[System.Serializable]
+public class PersistentDataEntry {
+}
