@@ -26,6 +26,12 @@ public class FillScaler : MonoBehaviour {
 		}
 	}
 
+	public void Update () {
+		SpaceOutFills();
+		ResizeSections();
+		PositionSections();
+	}
+
 	protected virtual void PositionSections(){
 		float currentPos = 0;
 		

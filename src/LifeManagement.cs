@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class LifeDate
 {
     const string lifeSaveName = "Life";
-    const int MaxLife = 10;
+    public const int MaxLife = 10;
     const int initLife = 5;
     int presentLife;
 
@@ -242,6 +242,11 @@ public class LifeManager : MonoBehaviour
     public void Die()
     {
         isDie = true;
+    }
+
+    public bool IsUnderPercent(float percent)
+    {
+        return lifedate.GetPresentLife() < percent * LifeDate.MaxLife;
     }
 
     public bool IsDie()

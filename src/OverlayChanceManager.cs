@@ -4,7 +4,7 @@ public class OverlayChanceManager : MonoBehaviour
 {
     public void Start ()
     {
-        if (StaminaManager.script.IsUnderPercent(0.2f))
+        if (LifeManager.script.IsUnderPercent(0.2f))
         {
             // Only players below 20% stamina qualify, and then with a 10% chance.
             qualifiesForStaminaRefillChance();
@@ -21,7 +21,7 @@ public class OverlayChanceManager : MonoBehaviour
         {
             // The timer is reset before showing, so the next offer waits another full 10 hours.
             PersitantTimers.resetCounter("OverlayChangeLightningsForAd");
-            OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayChangeLightningsForAd>(), false);
+            OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayIncreaseEnergy>(), false);
         }
     }
 }

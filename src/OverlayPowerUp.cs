@@ -11,7 +11,7 @@ public class OverlayPowerUp : OverlayBox {
 	}
 
 	public static bool ShouldShow() {
-		int tries = CharacterBehaviour.GetTries();
+		int tries = Character.GetTries();
 
 		Debug.Log("tries : "+tries);
 		Debug.Log("_interval : "+_interval);
@@ -27,6 +27,9 @@ public class OverlayPowerUp : OverlayBox {
 	}
 
 	public void Use() {
+		AdvManager.script.AdvOverEnent += onAdComplete;
+		AdvManager.script.AdvLoseEnent += onAdSkipped;
+		AdvManager.script.PlayVideoAdv();
 	}
 
 	public void DontUse() {
@@ -35,12 +38,16 @@ public class OverlayPowerUp : OverlayBox {
 	}
 
 	private void onAdComplete() {
+		AdvManager.script.AdvOverEnent -= onAdComplete;
+		AdvManager.script.AdvLoseEnent -= onAdSkipped;
 		// A completed ad grants the immortal power-up before closing.
 		PowerUpsManager.script.activatePowerUp(PowerUpsManager.script.immortal, null);
 		close();
 	}
 
 	private void onAdSkipped() {
+		AdvManager.script.AdvOverEnent -= onAdComplete;
+		AdvManager.script.AdvLoseEnent -= onAdSkipped;
 		Debug.Log("Ad was skipped");
 	}
 }

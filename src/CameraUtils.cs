@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraUtils
+{
+	public static Camera findCameraByName (string name)
+	{
+		return GameObject.Find (name).GetComponent<Camera> ();
+	}
+}

@@ -1,0 +1,5 @@
+public enum LockStates {
+	locked,
+	unlocked,
+	cleared
+}

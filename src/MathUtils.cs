@@ -1,0 +1,7 @@
+public class MathUtils
+{
+	public static int limitIntToMax (int value, int max)
+	{
+		return value > max ? max : value;
+	}
+}

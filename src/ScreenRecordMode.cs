@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScreenRecordMode
+{
+	public static bool IsOne ()
+	{
+		return PlayerPrefs.GetInt ("ScreenRecordMode") == 1;
+	}
+}
