@@ -47,7 +47,7 @@ static class Program
 		var hud = UnityEngine.Object.FindObjectsOfType<InGameObjective>();
 		Say("HUD: " + (hud.Length == 0 ? UnityEngine.Object.FindObjectOfType<ObjectivesHUD>().title.text : string.Join(", ", hud.Select(h => h.nameText.text))));
 		Play(Character.script);
-		Say("HUD: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<InGameObjective>().Select(h => h.nameText.text + " " + h.progressText.text)));
+		foreach (var entry in UnityEngine.Object.FindObjectsOfType<InGameObjective>()) Say("HUD: " + entry.nameText.text + " " + entry.progressText.text);
 
 		Say("== Settlement");
 		SessionData.script.newlyCompeletedLevelSceneName = "level1";
