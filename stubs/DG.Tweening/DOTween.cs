@@ -5,10 +5,8 @@ using UnityEngine;
 
 namespace DG.Tweening {
 	public delegate void TweenCallback();
-	public delegate T DOGetter<out T>();
-	public delegate void DOSetter<in T>(T pNewValue);
 
-	public enum Ease { Linear, InQuad, OutQuad, InOutQuad, OutBack, InBack, OutCubic, InOutSine, OutBounce, OutElastic }
+	public enum Ease { InQuad, OutQuad, OutBack, InBack }
 
 	public abstract class Tween {
 		internal static readonly List<Tween> all = new List<Tween>();
@@ -21,7 +19,7 @@ namespace DG.Tweening {
 		internal object target;
 		internal float delay;
 		internal Ease ease = Ease.OutQuad;
-		internal TweenCallback onStart, onUpdate, onComplete;
+		internal TweenCallback onStart, onComplete;
 		float _duration, _elapsed;
 		Action _begin;
 		Action<float> _apply;
@@ -43,7 +41,6 @@ namespace DG.Tweening {
 			}
 			float f = _duration > 0 ? Mathf.Min(1, (_elapsed - delay) / _duration) : 1;
 			_apply(Evaluate(f));
-			onUpdate?.Invoke();
 			if (f < 1) return;
 			Kill();
 			onComplete?.Invoke();
@@ -56,27 +53,16 @@ namespace DG.Tweening {
 			all.Remove(this);
 		}
 
-		public bool IsActive() => _active;
-		public bool IsPlaying() => _active;
 
 		float Evaluate(float t) {
 			if (t <= 0 || t >= 1) return t;
-			const float c1 = 1.70158f, c3 = c1 + 1, d = 2.75f, n = 7.5625f;
+			const float c1 = 1.70158f, c3 = c1 + 1;
 			float u = t - 1;
 			switch (ease) {
 				case Ease.InQuad: return t * t;
 				case Ease.OutQuad: return t * (2 - t);
-				case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * u * u;
 				case Ease.OutBack: return 1 + c3 * u * u * u + c1 * u * u;
 				case Ease.InBack: return c3 * t * t * t - c1 * t * t;
-				case Ease.OutCubic: return 1 + u * u * u;
-				case Ease.InOutSine: return (1 - MathF.Cos(MathF.PI * t)) / 2;
-				case Ease.OutBounce:
-					if (t < 1 / d) return n * t * t;
-					if (t < 2 / d) return n * (t -= 1.5f / d) * t + 0.75f;
-					if (t < 2.5f / d) return n * (t -= 2.25f / d) * t + 0.9375f;
-					return n * (t -= 2.625f / d) * t + 0.984375f;
-				case Ease.OutElastic: return MathF.Pow(2, -10 * t) * MathF.Sin((10 * t - 0.75f) * MathF.PI * 2 / 3) + 1;
 				default: return t;
 			}
 		}
@@ -88,16 +74,10 @@ namespace DG.Tweening {
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
 		public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 	}
 
 	public static class DOTween {
-		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) {
-			float from = 0;
-			return Tween.Add(setter.Target, duration, () => from = getter(), f => setter(from + (endValue - from) * f));
-		}
-
 		public static int Kill(object target, bool complete = false) {
 			var l = Tween.all.FindAll(t => Equals(t.target, target));
 			foreach (var t in l) t.Kill(complete);
@@ -115,13 +95,6 @@ namespace DG.Tweening {
 			Vector(t, duration, () => t.localScale, v => t.localScale = v, _ => endValue);
 		public static Tweener DOScale(this Transform t, float endValue, float duration) =>
 			t.DOScale(new Vector3(endValue, endValue, endValue), duration);
-		public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
-			Vector(t, duration, () => t.localPosition, v => t.localPosition = v, _ => endValue);
-		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
-			Vector(t, duration, () => t.position, v => t.position = v, _ => endValue);
-		public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration) =>
-			Vector(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v,
-				a => a + new Vector3(Mathf.DeltaAngle(a.x, endValue.x), Mathf.DeltaAngle(a.y, endValue.y), Mathf.DeltaAngle(a.z, endValue.z)));
 
 		public static Tweener DOBlendableMoveBy(this Transform t, Vector3 byValue, float duration) {
 			Vector3 done = default;

@@ -7,7 +7,6 @@ namespace UnityEngine.Events {
 		UnityAction _calls;
 
 		public void AddListener(UnityAction call) { _calls += call; }
-		public void RemoveListener(UnityAction call) { _calls -= call; }
 		public void RemoveAllListeners() { _calls = null; }
 		public void Invoke() { _calls?.Invoke(); }
 	}

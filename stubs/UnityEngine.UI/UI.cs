@@ -20,8 +20,7 @@ namespace UnityEngine.UI {
 		public class ButtonClickedEvent : UnityEvent {}
 
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-		public bool interactable { get; set; } = true;
 
-		void OnMouseUpAsButton() { if (interactable) onClick.Invoke(); }
+		void OnMouseUpAsButton() { onClick.Invoke(); }
 	}
 }

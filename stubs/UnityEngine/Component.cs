@@ -9,7 +9,6 @@ public class Component : Object {
 	public GameObject gameObject => go;
 	public Transform transform => go.transform;
 	public string tag { get => go.tag; set => go.tag = value; }
-	public bool CompareTag(string t) => go.tag == t;
 	public T GetComponent<T>() => go.GetComponent<T>();
 	public Component GetComponent(System.Type type) => go.GetComponent(type);
 	public Component GetComponent(string type) => go.GetComponent(type);
@@ -30,7 +29,6 @@ public class MonoBehaviour : Behaviour {
 		Host.invokes.Add(new Inv { b = this, n = methodName, due = Host.now + time, rate = repeatRate });
 	public void CancelInvoke() => Host.invokes.RemoveAll(i => i.b == this);
 	public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.b == this && i.n == methodName);
-	public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.b == this && i.n == methodName);
 
 	public Coroutine StartCoroutine(IEnumerator routine) {
 		if (!go.activeInHierarchy) { Debug.LogError("Coroutine not started: " + name + " is inactive"); return null; }
@@ -39,9 +37,6 @@ public class MonoBehaviour : Behaviour {
 		c.Run();
 		return c;
 	}
-	public void StopCoroutine(Coroutine routine) => routine?.Stop();
-	public void StopCoroutine(IEnumerator routine) => Host.routines.Find(r => r.e == routine)?.Stop();
-	public void StopAllCoroutines() { foreach (var r in Host.routines.ToArray()) if (r.b == this) r.Stop(); }
 
 	public static void print(object message) => Debug.Log(message);
 }

@@ -8,15 +8,11 @@ namespace UnityEngine {
 		public bool enableEmission { get; set; } = true;
 		public float emissionRate { get; set; } = 10;
 		public int particleCount { get; private set; }
-		public bool isPlaying { get; private set; } = true;
 
 		public void Emit(int count) { particleCount += count; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { particleCount = 0; }
 
 		void Update() {
-			if (!isPlaying || !enableEmission) return;
+			if (!enableEmission) return;
 			_due += emissionRate * Time.deltaTime;
 			int n = (int)_due;
 			_due -= n;
@@ -56,19 +52,10 @@ namespace UnityEngine {
 			return new AnimationCurve(new Keyframe(t0, v0, m, m), new Keyframe(t1, v1, m, m));
 		}
 
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
-			new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 	}
 
-	public class Camera : Behaviour {
-		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
-		public static Camera main {
-			get {
-				var all = allCameras;
-				return all.FirstOrDefault(c => c.tag == "MainCamera") ?? all.FirstOrDefault();
-			}
-		}
-	}
+
+	public class Camera : Behaviour {}
 
 	public class Canvas : Behaviour {
 		public Camera worldCamera { get; set; }
@@ -102,7 +89,6 @@ namespace UnityEngine {
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
-		public bool loop { get; set; }
 		public bool isPlaying => _main > 0 || _shot > 0;
 
 		public void Play() { _main = clip ? clip.length : 0; }
@@ -114,7 +100,7 @@ namespace UnityEngine {
 		void Update() {
 			float d = Time.deltaTime * Mathf.Abs(pitch);
 			_shot -= d;
-			if (_main > 0 && (_main -= d) <= 0 && loop && clip) _main += clip.length;
+			if (_main > 0 && (_main -= d) <= 0) _main = 0;
 		}
 	}
 

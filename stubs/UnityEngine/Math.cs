@@ -7,20 +7,13 @@ public struct Vector2 {
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
 	public static Vector2 zero => new(0, 0);
 	public static Vector2 one => new(1, 1);
-	public static Vector2 up => new(0, 1);
-	public static Vector2 right => new(1, 0);
-	public float magnitude => MathF.Sqrt(x * x + y * y);
-	public Vector2 normalized => ((Vector3)this).normalized;
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
 	public static Vector2 operator *(Vector2 a, float f) => new(a.x * f, a.y * f);
-	public static Vector2 operator /(Vector2 a, float f) => new(a.x / f, a.y / f);
 	public static bool operator ==(Vector2 a, Vector2 b) => (Vector3)a == (Vector3)b;
 	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 	public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
 	public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
-	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => Vector3.Lerp(a, b, t);
 	public override bool Equals(object o) => o is Vector2 v && this == v;
 	public override int GetHashCode() => x.GetHashCode();
 }
@@ -30,24 +23,14 @@ public struct Vector3 {
 	public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 one => new(1, 1, 1);
-	public static Vector3 up => new(0, 1, 0);
-	public static Vector3 down => new(0, -1, 0);
-	public static Vector3 left => new(-1, 0, 0);
-	public static Vector3 right => new(1, 0, 0);
-	public static Vector3 forward => new(0, 0, 1);
 	public float sqrMagnitude => Dot(this, this);
-	public float magnitude => MathF.Sqrt(sqrMagnitude);
-	public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
-	public static Vector3 operator -(Vector3 a) => a * -1;
 	public static Vector3 operator *(Vector3 a, float f) => new(a.x * f, a.y * f, a.z * f);
 	public static Vector3 operator *(float f, Vector3 a) => a * f;
 	public static Vector3 operator /(Vector3 a, float f) => a * (1 / f);
 	public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
 	public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -71,18 +54,6 @@ public struct Quaternion {
 		return v + q.w * t + Vector3.Cross(u, t);
 	}
 	public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
-	public static Quaternion AngleAxis(float angle, Vector3 axis) {
-		var a = axis.normalized * MathF.Sin(angle * Mathf.Deg2Rad / 2);
-		return new(a.x, a.y, a.z, MathF.Cos(angle * Mathf.Deg2Rad / 2));
-	}
-	// Unity's order: z first, then x, then y.
-	public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-	public Vector3 eulerAngles => new(
-		D(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
-		D(MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
-		D(MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
-	static float D(float rad) => Mathf.Repeat(rad * Mathf.Rad2Deg, 360);
 }
 
 public struct Color {
@@ -90,16 +61,8 @@ public struct Color {
 	public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public static Color white => new(1, 1, 1);
 	public static Color black => new(0, 0, 0);
-	public static Color clear => new(0, 0, 0, 0);
 	public static Color red => new(1, 0, 0);
 	public static Color green => new(0, 1, 0);
-	public static Color blue => new(0, 0, 1);
-	public static Color gray => new(.5f, .5f, .5f);
-	public static Color yellow => new(1, .92f, .016f);
-	public static Color Lerp(Color x, Color y, float t) {
-		t = Mathf.Clamp01(t);
-		return new(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-	}
 	public static bool operator ==(Color x, Color y) => (x.r, x.g, x.b, x.a) == (y.r, y.g, y.b, y.a);
 	public static bool operator !=(Color x, Color y) => !(x == y);
 	public override bool Equals(object o) => o is Color c && this == c;
@@ -107,32 +70,16 @@ public struct Color {
 }
 
 public static class Mathf {
-	public const float PI = MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
+	public const float PI = MathF.PI;
 	public static float Abs(float f) => MathF.Abs(f);
-	public static int Abs(int i) => Math.Abs(i);
 	public static float Min(float a, float b) => MathF.Min(a, b);
-	public static int Min(int a, int b) => Math.Min(a, b);
 	public static float Max(float a, float b) => MathF.Max(a, b);
-	public static int Max(int a, int b) => Math.Max(a, b);
 	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-	public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 	public static float Clamp01(float v) => Clamp(v, 0, 1);
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	public static float Floor(float f) => MathF.Floor(f);
 	public static int FloorToInt(float f) => (int)MathF.Floor(f);
-	public static float Ceil(float f) => MathF.Ceiling(f);
 	public static int RoundToInt(float f) => (int)MathF.Round(f);
 	public static float Sin(float f) => MathF.Sin(f);
-	public static float Cos(float f) => MathF.Cos(f);
-	public static float Sqrt(float f) => MathF.Sqrt(f);
-	public static float Sign(float f) => f >= 0 ? 1 : -1;
-	public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1e-44f);
-	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-	public static float PingPong(float t, float length) => length - Abs(Repeat(t, length * 2) - length);
-	public static float DeltaAngle(float current, float target) {
-		var d = Repeat(target - current, 360);
-		return d > 180 ? d - 360 : d;
-	}
 }
 
 public static class Random {
@@ -154,5 +101,4 @@ public static class Debug {
 	public static void Log(object message) => Console.Out.WriteLine(message);
 	public static void LogWarning(object message) => Log("Warning: " + message);
 	public static void LogError(object message) => Log("Error: " + message);
-	public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 }

@@ -13,7 +13,6 @@ public class Object {
 	internal bool dead;
 
 	public string name { get => this is Component c ? c.go?.n : n; set { if (this is Component c) c.go.n = value; else n = value; } }
-	public int GetInstanceID() => id;
 
 	public static bool operator ==(Object a, Object b) {
 		bool x = !a, y = !b;
@@ -25,7 +24,6 @@ public class Object {
 	public override int GetHashCode() => id;
 
 	public static void Destroy(Object o) { if (Host.inFrame) Host.doomed.Add(o); else Host.Kill(o); }
-	public static void DestroyImmediate(Object o) => Host.Kill(o);
 	public static void DontDestroyOnLoad(Object o) {
 		if ((o as GameObject ?? (o as Component)?.go) is GameObject g) g.transform.root.go.ddol = true;
 	}
@@ -50,7 +48,7 @@ public class Object {
 	}
 
 	static GameObject Clone(GameObject s, Dictionary<object, object> map, List<Component> comps) {
-		var g = new GameObject(s.n) { act = s.act, tag = s.tag, layer = s.layer };
+		var g = new GameObject(s.n) { act = s.act, tag = s.tag };
 		if (s.transform is RectTransform) g.SwapRect();
 		Transform st = s.transform, t = g.transform;
 		(t.lp, t.lr, t.ls) = (st.lp, st.lr, st.ls);
@@ -111,10 +109,8 @@ public sealed class GameObject : Object {
 
 	public Transform transform => (Transform)comps[0];
 	public string tag { get; set; } = "Untagged";
-	public int layer { get; set; }
 	public bool activeSelf => act;
 	public bool activeInHierarchy => act && (transform.p == null || transform.p.go.activeInHierarchy);
-	public bool CompareTag(string t) => tag == t;
 	public void SetActive(bool value) {
 		if (act != value) { act = value; Host.Refresh(this); }
 	}

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		}
 
 		public Color color { get => _props.ContainsKey("_Color") ? GetColor("_Color") : Color.white; set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
 		T Get<T>(string n) => _props.TryGetValue(n, out var v) ? (T)v : default;
 		public void SetTexture(string n, Texture v) { _props[n] = v; }
@@ -24,13 +23,10 @@ namespace UnityEngine {
 		public Color GetColor(string n) => Get<Color>(n);
 	}
 
-	public class Texture : Object {
-		public int width { get; protected set; }
-		public int height { get; protected set; }
-	}
+	public class Texture : Object {}
 
 	public class Texture2D : Texture {
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) {}
 	}
 
 	public struct Rect {
@@ -39,10 +35,7 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
 	}
 
 	public class Renderer : Component {

@@ -12,10 +12,8 @@ public class Transform : Component, IEnumerable {
 	public Vector3 localPosition { get => lp; set => lp = value; }
 	public Quaternion localRotation { get => lr; set => lr = value; }
 	public Vector3 localScale { get => ls; set => ls = value; }
-	public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 	public Vector3 position { get => p == null ? lp : p.TransformPoint(lp); set => lp = p == null ? value : p.InverseTransformPoint(value); }
 	public Quaternion rotation { get => p == null ? lr : p.rotation * lr; set => lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
-	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 	public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
 
 	public Vector3 TransformPoint(Vector3 v) {
@@ -56,7 +54,6 @@ public class Transform : Component, IEnumerable {
 		return t;
 	}
 	public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
-	public void Translate(Vector3 translation) => position += rotation * translation;
 }
 
 public class RectTransform : Transform {
