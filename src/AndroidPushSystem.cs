@@ -5,9 +5,6 @@ public sealed class AndroidPushSystem : PushSystem {
 
 	public override void Create ( PushMessageDTO message )
 	{
-		// Every message id is set to 0 before it is stored.
-		message.id = 0;
-
 		base.Create (message);
 	}
 	

@@ -13,7 +13,7 @@ public class ObjectiveConditionRatingPickups : ObjectiveCondition
 	{
 		// Gives partial progress. For example, 2 of 3 pickups gives 0.667. Only the full count
 		// reaches 1.
-		float ratio = ((1f / _totalPickups) * Character.script.pickups);
+		float ratio = ((float)Character.script.pickups / _totalPickups);
 		return ratio;
 	}
 	

@@ -125,6 +125,9 @@ public class ObjectivesTests : EngineTest
 		ch.jumps = 2;
 		ch.pickups = 2;
 		Assert.Equal((false, true, 0.667f), (objective.isFailed(), objective.isCompleted(), MathF.Round(pickups.getCompletedRatio(), 3)));
+		pickups.GetComponent<ObjectiveConditionRatingPickups>()._totalPickups = 47;
+		ch.pickups = 47;
+		Assert.True(pickups.isCompleted());
 		ch.jumps = 3;
 		Assert.Equal((true, 0.5f), (objective.isFailed(), objective.getCompletedRatio()));
 		ch.jumps = 0;

@@ -120,18 +120,16 @@ public class SaveDataTests : EngineTest
 		PushSystem push = LocalPushManager.getSystem();
 		push.DeleteAll();
 
-		var message = new PushMessageDTO { id = 7, title = "Full" };
+		var message = new PushMessageDTO { id = 101, title = "Full" };
 		push.Create(message);
-		Assert.Same(message, push.GetPushMessageFromId(0));
-		Assert.Equal(new[] { 0 }, push.GetPushMessages().Keys);
-		Assert.Throws<ArgumentException>(() => push.Create(new PushMessageDTO { id = 8 }));
+		push.Create(new PushMessageDTO { id = 102 });
+		Assert.Same(message, push.GetPushMessageFromId(101));
+		Assert.Equal(new[] { 101, 102 }, push.GetPushMessages().Keys);
 
 		push.Delete(message);
-		Assert.Empty(push.GetPushMessages());
-		Assert.Throws<KeyNotFoundException>(() => push.Delete(0));
-		Assert.Throws<KeyNotFoundException>(() => push.GetPushMessageFromId(7));
-
-		push.Create(new PushMessageDTO());
+		Assert.Equal(new[] { 102 }, push.GetPushMessages().Keys);
+		Assert.Throws<KeyNotFoundException>(() => push.Delete(101));
+		Assert.Throws<KeyNotFoundException>(() => push.GetPushMessageFromId(101));
 		push.DeleteAll();
 		Assert.Empty(push.GetPushMessages());
 	}

@@ -204,6 +204,12 @@ public class StaminaOverlayTests : EngineTest
 
 		offer = manager.GetOverlay<OverlayPowerUp>();
 		manager.AddOverlay(offer, true);
+		AdvManager.script.adWatched = false;
+		offer.Use();
+		Assert.True(offer && manager.HasVisibleOverlay() && !powerUps.isPowerUpActive(powerUps.immortal));
+		AdvManager.script.adWatched = true;
+		AdvManager.script.PlayVideoAdv(); // the skip removed both handlers
+		Assert.True(activated == 1 && offer);
 		offer.DontUse();
 		Assert.False(manager.HasVisibleOverlay());
 	}
