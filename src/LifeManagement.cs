@@ -107,7 +107,8 @@ public class LifeManager : MonoBehaviour
         Debug.Log("1234上次时间" + dtSave);
         Debug.Log("1234这次时间" + dtNow);
 
-        TimeSpan ts = dtNow - dtSave;
+        // A stamp later than now (the clock set back) counts as no offline time.
+        TimeSpan ts = dtNow > dtSave ? dtNow - dtSave : TimeSpan.Zero;
         Debug.Log("时间差" + ts.Days);
         // Four hours or more grants 15, which LifeIncrease caps at MaxLife (10), so a long absence
         // always refills the count.
@@ -182,14 +183,21 @@ public class LifeManager : MonoBehaviour
     {
         print("体力恢复广告进入");
         AdvManager.script.AdvOverEnent += RefectionAdvplayOver;
+        AdvManager.script.AdvLoseEnent += RefectionAdvplayLose;
         AdvManager.script.PlayVideoAdv();
     }
     public void RefectionAdvplayOver()
     {
-        // Unsubscribes itself so one ad rewards only once.
+        // Unsubscribes both handlers so one ad rewards only once.
         AdvManager.script.AdvOverEnent -= RefectionAdvplayOver;
+        AdvManager.script.AdvLoseEnent -= RefectionAdvplayLose;
         lifedate.LifeIncrease(5);
         UpdateLifeUI();
+    }
+    public void RefectionAdvplayLose()
+    {
+        AdvManager.script.AdvOverEnent -= RefectionAdvplayOver;
+        AdvManager.script.AdvLoseEnent -= RefectionAdvplayLose;
     }
 
     public void UpdateLifeUI()
@@ -304,6 +312,9 @@ public class LifeManager : MonoBehaviour
 
     public void Restart()
     {
+        // Also the skipped revive ad's handler: both revive handlers are removed here too.
+        AdvManager.script.AdvOverEnent -= ResurgenceAdvplayOve;
+        AdvManager.script.AdvLoseEnent -= Restart;
         if (Application.loadedLevelName != "levelselector")
         {
             UIBasicStats.script.onRestartClick();

@@ -118,8 +118,9 @@ public class Objective : PersistentData
 			totalRatio += condition.completionRatio ();
 		}
 		
-		// The plain average of the condition ratios. For example, 1 and 0.5 give 0.75.
-		return (1f / numberOfItems) * totalRatio;
+		// The plain average of the condition ratios. For example, 1 and 0.5 give 0.75. With no
+		// conditions the objective is complete (as in isCompleted), so 1.
+		return numberOfItems == 0 ? 1f : (1f / numberOfItems) * totalRatio;
 	}
 
 	public List<ObjectiveCondition> getConditions ()

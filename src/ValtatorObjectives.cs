@@ -31,15 +31,14 @@ public class ValtatorObjectives : Objectives {
 			return null;
 		}
 		
-		// The float Range is below Count except on rare rounding, so the index stays inside the
-		// list.
-		return list[ (int) UnityEngine.Random.Range( 0f, (float) list.Count ) ];
+		// The int Range excludes Count, so the index stays inside the list.
+		return list[ UnityEngine.Random.Range( 0, list.Count ) ];
 	}
 	
 	public string GetRangeObjectiveID()	{
 		
 		// An empty list gives index 0, which throws.
-		return _allObjectives[ (int) UnityEngine.Random.Range( 0f, (float) _allObjectives.Count ) ].getId();
+		return _allObjectives[ UnityEngine.Random.Range( 0, _allObjectives.Count ) ].getId();
 	}
 	
 	public Objective GetObjectToID( string ID )	{

@@ -78,6 +78,14 @@ public class StaminaOverlayTests : EngineTest
 		life.AdvTipOnClick(); // the revive handlers are gone: only the refill
 		Assert.Equal("7", life.lifeText.text);
 		Assert.Equal(2, loads);
+
+		for (int i = 0; i < 7; i++) life.IfYouFail();
+		AdvManager.script.adWatched = false;
+		life.PlayeResurgenceAdv(); // skipped: a restart and no lives
+		Assert.Equal(("0", 3), (life.lifeText.text, loads));
+		AdvManager.script.adWatched = true;
+		life.AdvTipOnClick(); // the skipped revive's handlers are gone too
+		Assert.Equal(("5", 3), (life.lifeText.text, loads));
 	}
 
 	static void SaveQuitStamp(DateTime t)
