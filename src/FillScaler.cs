@@ -86,8 +86,8 @@ public class FillScaler : MonoBehaviour {
 			
 			// The new fills' share is taken evenly from the old ones. Example: one new fill among
 			// three takes 0.1 from each old fill; if every fill is new this divides by zero.
-			float totalCut = (float) added.Count * space;
-			totalCut /= (float)(scalableFills.Count - added.Count);
+			float totalCut = added.Count * space;
+			totalCut /= scalableFills.Count - added.Count;
 			
 			foreach(ScalableFill s in scalableFills){
 				if( s.addedToHierarchy ){
@@ -110,7 +110,7 @@ public class FillScaler : MonoBehaviour {
 			// Spreads any gap from 1 evenly, so the percentages sum to 1.
 			float leftOverSpace = 1 - totalFillPercentage;
 			
-			leftOverSpace /= (float)scalableFills.Count;
+			leftOverSpace /= scalableFills.Count;
 			
 			foreach(ScalableFill s in scalableFills){
 				s.fillPercentage += leftOverSpace;

@@ -130,7 +130,7 @@ public class ObjectivesDescriptions{
 		List<string> id = new List<string>();
 		
 		for (int i = 0; i < len; i++) {
-			id.Add( ( (ObjectiveCondition) conditions[ i ]).GetType().ToString().Replace( "ObjectiveCondition", string.Empty ) );
+			id.Add( conditions[ i ].GetType().ToString().Replace( "ObjectiveCondition", string.Empty ) );
 		}
 		
 		return id;
