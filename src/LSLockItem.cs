@@ -88,9 +88,7 @@ public class LSLockItem : LSitem {
     }
 
 	public void checkIfCleared(){
-		int a = ObjectivesRemaining();
-		
-        visual.SetAmount(a);
+        visual.SetAmount(ObjectivesRemaining());
 		
 		if( ObjectivesRequirementsReached() ){
             visual.SetUnlocked();
@@ -132,14 +130,14 @@ public class LSLockItem : LSitem {
 
 	private bool IsAccessItemCleared(){
 		
-		bool a = false;
-		foreach(LSitem i in accessItems){
-			if(i.isCleared()){
-				a = true;
+		bool cleared = false;
+		foreach(LSitem item in accessItems){
+			if(item.isCleared()){
+				cleared = true;
 				break;
 			}
 		}
-		return a;
+		return cleared;
 	}
 	
 	public bool RequirementsReached(){
