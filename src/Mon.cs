@@ -1,10 +1,12 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 public class Mon : MonoBehaviour
 {
     public Color startColor;
 	public float life = 100;
-	public string asdasdsa = "placeholder";
+	[FormerlySerializedAs("asdasdsa")]
+	public string text = "placeholder";
 
 	void Awake ()
 	{
@@ -14,7 +16,7 @@ public class Mon : MonoBehaviour
 
 	public void SetText(string text)
 	{
-		asdasdsa = text;
+		this.text = text;
 	}
 
 	void Update ()

@@ -11,3 +11,7 @@ namespace UnityEngine {
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) {} }
 	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) {} }
 }
+
+namespace UnityEngine.Serialization {
+	public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) {} }
+}
